@@ -1,0 +1,19 @@
+/*
+ * Carries no behaviour; its Start and Update bodies are empty.
+ */
+using UnityEngine;
+
+public class ScreenFade : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
