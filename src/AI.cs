@@ -25,8 +25,8 @@ public class AI : MonoBehaviour
     public DalredorAnimator OA;
     public AIPath path;
     /// <summary>
-    /// Shared by all enemies: the last enemy found in range of the player's swing. DamageCoolDown
-    /// deals damage only if it still points to its own enemy.
+    /// Shared by all enemies: the last enemy in range of the player's swing that the player faces.
+    /// DamageCoolDown deals damage only if it still points to its own enemy.
     /// </summary>
     public static AI Target;
     public GameObject XP;
@@ -156,9 +156,8 @@ public class AI : MonoBehaviour
 
     public void GiveDamage()
     {
-        // Blood appears at the Status object's position and is moved 5 units along z so it draws
-        // in front.
-        GameObject bloods = Instantiate(Blood, Status.FindObjectOfType<Status>().gameObject.transform.position, Quaternion.identity);
+        // Blood appears at the player's position and is moved 5 units along z so it draws in front.
+        GameObject bloods = Instantiate(Blood, PlayerLocation.FindObjectOfType<PlayerLocation>().gameObject.transform.position, Quaternion.identity);
         bloods.transform.Translate(0, 0, -5);
         Destroy(bloods, 3f);
         // Example: Health 100 with Damage 15 leaves 85; nothing here clamps Health at zero.
@@ -169,15 +168,13 @@ public class AI : MonoBehaviour
     {
         if (Vector2.Distance(PlayerLocation.FindObjectOfType<PlayerLocation>().gameObject.transform.position, transform.position) < 1.4f)
         { // player in range
-            // Target is set for every in-range enemy before the facing check, so after one swing
-            // it holds the last in-range enemy visited, even if the player does not face it.
-            Target = this;
             if (PlayerLocation.FindObjectOfType<PlayerLocation>().gameObject.GetComponent<SpriteRenderer>().flipX) //left
             {
                
                 if (transform.position.x < PlayerLocation.FindObjectOfType<PlayerLocation>().gameObject.transform.position.x) // direction zombie relative to player
                 {
                     // entered if player faces the zombie
+                    Target = this;
                     StartCoroutine(DamageCoolDown());
                 }
             }
@@ -186,6 +183,7 @@ public class AI : MonoBehaviour
                 if (transform.position.x > PlayerLocation.FindObjectOfType<PlayerLocation>().gameObject.transform.position.x) // direction zombie relative to player
                 {
                     // entered if player faces the zombie
+                    Target = this;
                     StartCoroutine(DamageCoolDown());
                 }
             }
@@ -197,8 +195,8 @@ public class AI : MonoBehaviour
     IEnumerator DamageCoolDown()
     {
        
-        // The swing loop sets Target on every enemy within one frame, so this delay sees the final
-        // Target.
+        // The swing loop sets Target on every faced enemy within one frame, so this delay sees the
+        // final Target.
         yield return new WaitForSeconds(0.2f);
         if (Target == this)
         {
