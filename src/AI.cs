@@ -37,6 +37,7 @@ public class AI : MonoBehaviour
     public int health;
 
     bool Stunned;
+    int stuns;
 
     // Update is called once per frame
     void Update()
@@ -230,12 +231,14 @@ public class AI : MonoBehaviour
 
     /// <summary>
     /// During this 1 s, Update halts pathing and blocks new attacks, and a running attack skips its
-    /// hit.
+    /// hit. A second hit within the second keeps the stun until its own second ends.
     /// </summary>
     IEnumerator Stun()
     {
         Stunned = true;
+        stuns++;
         yield return new WaitForSeconds(1);
-        Stunned = false;
+        stuns--;
+        Stunned = stuns > 0;
     }
 }

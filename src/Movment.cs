@@ -123,12 +123,12 @@ public class Movment : MonoBehaviour
     {
         //1 == 45 degree input
 
+        float scale = 1;
         if (horizontal != 0 && vertical != 0)
         {
             // Limit 0.7 keeps diagonal speed close to straight speed: input (1,1) at Speed 20
-            // gives velocity (14,14), about 19.8 in length.
-            horizontal = horizontal * Limit;
-            vertical = vertical * Limit;
+            // gives velocity (14,14), about 19.8 in length, however many steps run in a frame.
+            scale = Limit;
         }
 
         if (!attacking)
@@ -190,7 +190,7 @@ public class Movment : MonoBehaviour
         }
         else
         {
-            rb.velocity = new Vector2(horizontal * Speed, vertical * Speed);
+            rb.velocity = new Vector2(horizontal * scale * Speed, vertical * scale * Speed);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -57,6 +58,11 @@ public class GameTests
         Do("hold A 2");
         Assert.True(sprite.flipX);
         Do("hold W D 2");
+        Assert.Equal("(14.00, 14.00)", body.velocity.ToString());
+        // A slow frame runs two physics steps before the next Update.
+        MethodInfo step = typeof(Movment).GetMethod("FixedUpdate", BindingFlags.NonPublic | BindingFlags.Instance);
+        step.Invoke(Find<Movment>(), null);
+        step.Invoke(Find<Movment>(), null);
         Assert.Equal("(14.00, 14.00)", body.velocity.ToString());
         Input.Hold(KeyCode.D);
         Do("press Mouse0", "wait 1");
