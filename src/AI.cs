@@ -104,14 +104,14 @@ public class AI : MonoBehaviour
     public void Attack()
     {
         attacking = true;
-        StartCoroutine(Attaccc());
+        StartCoroutine(AttackCycle());
     }
 
     /// <summary>
     /// Timeline: a 0.3 s wind-up, then the attack animation and a turn toward the player, the hit
     /// check 0.1 s later, then CoolDown (1.8 s by default), so one cycle takes about 2.2 s.
     /// </summary>
-    IEnumerator Attaccc()
+    IEnumerator AttackCycle()
     {
         yield return new WaitForSeconds(0.3f);
         OA.Play(2);
