@@ -52,31 +52,31 @@ public class Chest : MonoBehaviour
         if (Vector2.Distance(PlayerLocation.FindObjectOfType<PlayerLocation>().gameObject.transform.position, transform.position) < 1 && !Opened)
         {
             //if player gets close and chest is not opened
-            Vector3 MaxPos = transform.position;
-            MaxPos.z = -5;
-            Destroy(Instantiate(Particals, MaxPos, Quaternion.identity),2);
+            Vector3 pos = transform.position;
+            pos.z = -5;
+            Destroy(Instantiate(Particals, pos, Quaternion.identity),2);
             Opened = true;
             AO.Play(1);
-            StartCoroutine(DoText());
+            StartCoroutine(GiveAwards());
 
         }
     }
 
-    IEnumerator DoText()
+    IEnumerator GiveAwards()
     {
         // Example: Amount 4 gives four awards at 0.175 s intervals, finishing 0.7 s after opening.
         for (int i = 0; i < Amount; i++)
         {
             yield return new WaitForSeconds(0.175f);
 
-            Vector3 MaxPos = transform.position;
-            MaxPos.z = -5;
-            MaxPos.y += Random.Range(0.5f, 1);
+            Vector3 pos = transform.position;
+            pos.z = -5;
+            pos.y += Random.Range(0.5f, 1);
             // Integer Random.Range excludes its upper bound and returns -1 or 0, so the popup
             // shifts right by 1 or stays put.
-            MaxPos.x -= 1 * Random.Range(-1, 1);
+            pos.x -= Random.Range(-1, 1);
           
-            Destroy(Instantiate(Award, MaxPos, Quaternion.identity), 1.19f);
+            Destroy(Instantiate(Award, pos, Quaternion.identity), 1.19f);
 
             if (awardType == AwardType.XP)
             {

@@ -34,7 +34,7 @@ public class KeyShop : MonoBehaviour
             Vector3 pos = PlayerLocation.FindObjectOfType<PlayerLocation>().gameObject.transform.position;
             pos.z = -5;
             pos.y += Random.Range(0.5f, 1);
-            pos.x -= 1 * Random.Range(-1f, 1f);
+            pos.x -= Random.Range(-1f, 1f);
 
             Destroy(Instantiate(Key, pos, Quaternion.identity), 1.19f);
 
