@@ -26,7 +26,7 @@ public int Round = 1;
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(wait());
+        StartCoroutine(SpawnTick());
     }
     void Update()
     {
@@ -35,7 +35,7 @@ public int Round = 1;
         NEXT.text = "Next round in: " + Killed.ToString() + "/"+ (PerRound+1).ToString();
         ROUND.text = "Round: " +Round.ToString();
     }
-    System.Collections.IEnumerator wait()
+    System.Collections.IEnumerator SpawnTick()
     {
         yield return new WaitForSeconds(3.5f);
         // Strictly greater, so a round needs PerRound+1 kills; with PerRound 10 that is 11,
@@ -62,6 +62,6 @@ public int Round = 1;
             Instantiate(Enemy[Random.Range(0,Enemy.Length)],pos[Random.Range(0,pos.Length)].transform.position, Quaternion.identity);
         }
         // Restarting itself makes each tick wait 3.5 seconds, plus 10 more after a round ends.
-        StartCoroutine(wait());
+        StartCoroutine(SpawnTick());
     }
 }
