@@ -28,30 +28,30 @@ public class DalredorAnimator : MonoBehaviour
     {
         Play(StartFrame);
     }
-    public void Play(int nm)
+    public void Play(int index)
     {
         // Stopping all coroutines ensures only one animation drives the sprite at a time.
         StopAllCoroutines();
-        StartCoroutine(AnimationDuration(nm));
+        StartCoroutine(PlayFrames(index));
 
     }
 
 
-    IEnumerator AnimationDuration(int nmm)
+    IEnumerator PlayFrames(int index)
     {
 
-        for (int i = 0; i < animations[nmm].Frames.Length; i++)
+        for (int i = 0; i < animations[index].Frames.Length; i++)
         {
-            sprite.sprite = animations[nmm].Frames[i];
-            yield return new WaitForSeconds(animations[nmm].FramePerSecond);
+            sprite.sprite = animations[index].Frames[i];
+            yield return new WaitForSeconds(animations[index].FramePerSecond);
         }
 
-        if (animations[nmm].loop)
+        if (animations[index].loop)
         {
-            StartCoroutine(AnimationDuration(nmm));
-        }else if (animations[nmm].Canlink)
+            StartCoroutine(PlayFrames(index));
+        }else if (animations[index].Canlink)
         {
-            Play(animations[nmm].link);
+            Play(animations[index].link);
         }
 
     }
