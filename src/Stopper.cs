@@ -24,14 +24,14 @@ public class Stopper : MonoBehaviour
     {
 
 
-        Vector3 edit = FindObjectOfType<PlayerLocation>().gameObject.transform.position;
-        edit.z = 0;
+        Vector3 toPlayer = FindObjectOfType<PlayerLocation>().gameObject.transform.position;
+        toPlayer.z = 0;
         Vector3 pos = transform.position;
-        edit.x = edit.x - pos.x;
-        edit.y = edit.y - pos.y;
+        toPlayer.x = toPlayer.x - pos.x;
+        toPlayer.y = toPlayer.y - pos.y;
 
-        // 57.29578 converts radians to degrees, so a player straight above gives 90.
-        var angle = (Mathf.Atan2(edit.y, edit.x)) * 57.29578f;
+        // Rad2Deg converts radians to degrees, so a player straight above gives 90.
+        var angle = Mathf.Atan2(toPlayer.y, toPlayer.x) * Mathf.Rad2Deg;
 
 
         transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
