@@ -28,15 +28,15 @@ public class hpshop : MonoBehaviour
         // Checked again here because Use.UseFunc calls Buy on every shop regardless of range.
         if (Vector2.Distance(FindObjectOfType<Movment>().transform.position, transform.position) < 2 && (FindObjectOfType<Status>().Xp >= 5))
         {
-            Vector3 edit = FindObjectOfType<PlayerLocation>().gameObject.transform.position;
-            edit.z = -5;
-            edit.y = edit.y + Random.Range(0.5f, 1f);
+            Vector3 pos = FindObjectOfType<PlayerLocation>().gameObject.transform.position;
+            pos.z = -5;
+            pos.y = pos.y + Random.Range(0.5f, 1f);
             // Integer Random.Range excludes the upper bound, so this yields -1 or 0 and shifts x
             // by 1 or 0.
-            edit.x = edit.x - Random.Range(-1, 1);
+            pos.x = pos.x - Random.Range(-1, 1);
 
             // The spawned effect removes itself after 1.19 seconds.
-            Destroy(Instantiate(Key, edit, Quaternion.identity), 1.19f);
+            Destroy(Instantiate(Key, pos, Quaternion.identity), 1.19f);
             FindObjectOfType<Status>().Xp = FindObjectOfType<Status>().Xp - 5;
             FindObjectOfType<Status>().Health = FindObjectOfType<Status>().Health + 8;
 
