@@ -186,7 +186,7 @@ public class Movment : MonoBehaviour
         {
             WasRunning = false;
             Idle = true;
-            rb.velocity = new Vector2(0 * Speed, 0 * Speed);
+            rb.velocity = Vector2.zero;
         }
         else
         {
